@@ -61,9 +61,7 @@ public class spawner : MonoBehaviour
     {
         if (isWhite == true)
         {
-            // The new ball takes x from the old position but y from the rotation's y component,
-            // and z is always zero.
-            blackBall.transform.position = new Vector3(whiteBall.transform.position.x, whiteBall.transform.rotation.y, 0);
+            blackBall.transform.position = whiteBall.transform.position;
             blackBall.SetActive(true);
             whiteBall.SetActive(false);
 
@@ -96,7 +94,7 @@ public class spawner : MonoBehaviour
 
         else if (isWhite == false)
         {
-            whiteBall.transform.position = new Vector3(blackBall.transform.position.x, blackBall.transform.rotation.y, 0);
+            whiteBall.transform.position = blackBall.transform.position;
             whiteBall.SetActive(true);
             blackBall.SetActive(false);
 
