@@ -17,8 +17,7 @@ public class BallScript : MonoBehaviour
 
     void Awake()
     {
-        // pushBlock is assigned only in Start, so on level 3 it is still null here when Awake
-        // runs.
+        pushBlock = gameObject.GetComponent<AudioSource>();
         if (GameManager.instance.level == 3)
         {
             pushBlock.enabled = false;

@@ -126,7 +126,7 @@ public class CamScript : MonoBehaviour
     {
         // At thirty seconds or less, white tile removal stops, all white tiles go at once and
         // black tiles start falling.
-        yield return new WaitUntil(() => GameManager.instance.Seconds <= 30f);
+        yield return new WaitUntil(() => GameManager.instance.Minutes * 60 + GameManager.instance.Seconds <= 30f);
 
         if (removeW != null)
             StopCoroutine(removeW);
