@@ -185,6 +185,7 @@ public class GameManager : MonoBehaviour
         Win.SetActive(false);
         Lose.SetActive(false);
         TimesUp.SetActive(false);
+        Time.timeScale = 1;
     }
     ///<summary>
     ///UIScore displays the current level orb count
