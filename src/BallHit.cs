@@ -59,7 +59,7 @@ public class BallHit : MonoBehaviour
             Debug.Log("You Lose");
             Time.timeScale = 0;
         }
-        if (other.gameObject.tag == "checkOrb" && GameManager.instance.Seconds <= 30)
+        else if (other.gameObject.tag == "checkOrb" && GameManager.instance.Seconds <= 30)
         {
             black.SetActive(true);
             // The black ball appears where the white one is and camera slot 1 is shown.
