@@ -42,8 +42,8 @@ namespace UnityEngine
             for (int i = 0; i < frames; i++) Frame();
         }
 
-        /// <summary>One frame of 1/60 s of game time, times Time.timeScale.</summary>
-        public static void Frame()
+        // One frame of 1/60 s of game time, times Time.timeScale.
+        static void Frame()
         {
             frame++;
             Time.deltaTime = Time.timeScale / 60f;
