@@ -46,7 +46,7 @@ namespace UnityEngine
     public static class Input
     {
         public static float GetAxis(string axisName) => Engine.axes.TryGetValue(axisName, out var v) ? v : 0;
-        public static bool GetButton(string buttonName) => GetAxis(buttonName) != 0 || GetButtonDown(buttonName);
+        public static bool GetButton(string buttonName) => GetAxis(buttonName) != 0;
         public static bool GetButtonDown(string buttonName) => Engine.pressed.Contains(buttonName);
         public static bool GetKeyDown(KeyCode key) => Engine.pressed.Contains(key.ToString());
         public static bool anyKey => Engine.pressed.Count > 0 || Engine.axes.Values.Any(v => v != 0);
