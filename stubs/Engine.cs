@@ -58,10 +58,10 @@ namespace UnityEngine
             foreach (var b in Behaviours()) if (b.awoken && !b.started && b.enabled && Live(b)) { b.started = true; Send(b, "Start"); }
             if (Time.timeScale > 0)
             {
-                foreach (var b in Behaviours()) if (b.started && b.enabled && Live(b)) Send(b, "FixedUpdate");
+                Call("FixedUpdate");
                 foreach (var (a, b) in contacts.ToList()) Contact(a, b, "OnCollisionStay");
             }
-            foreach (var b in Behaviours()) if (b.started && b.enabled && Live(b)) Send(b, "Update");
+            Call("Update");
             foreach (var r in routines.ToList())
                 if (!r.done && r.frame < frame && Ready(r) && !Step(r)) r.done = true;
             routines.RemoveAll(r => r.done);
@@ -111,6 +111,12 @@ namespace UnityEngine
         static bool Kept(GameObject o) => o.kept || o.transform.parent != null && Kept(o.transform.parent.gameObject);
         static bool Live(Component c) => c.gameObject.active && !c.gameObject.destroyed;
         static List<MonoBehaviour> Behaviours() => objects.SelectMany(o => o.GetComponents<MonoBehaviour>()).ToList();
+
+        // A per-frame message to the enabled, started behaviours of active objects.
+        static void Call(string message)
+        {
+            foreach (var b in Behaviours()) if (b.started && b.enabled && Live(b)) Send(b, message);
+        }
 
         // Runs a coroutine up to its next yield; false once it has ended.
         static bool Step(Coroutine r)
