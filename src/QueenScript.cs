@@ -44,13 +44,14 @@ public class QueenScript : MonoBehaviour
     bool CheckQueenRays()
     {
         // The || short-circuits, so rays are tried in order and casting stops at the first that
-        // hits an orb. A ray stops at the first collider it meets, so anything in between hides
-        // the orb.
-        if(Physics.Raycast(transform.position+new Vector3(0,1,0), transform.up, out hit, 45)&&(hit.collider.gameObject.CompareTag("White Orb") || hit.collider.gameObject.CompareTag("Black Orb"))||
-        Physics.Raycast(transform.position+new Vector3(0,1,0), (transform.up-transform.right).normalized , out hit, 45)&&(hit.collider.gameObject.CompareTag("White Orb") || hit.collider.gameObject.CompareTag("Black Orb"))||
-        Physics.Raycast(transform.position+new Vector3(0,1,0), (transform.up+transform.right).normalized, out hit, 45)&&(hit.collider.gameObject.CompareTag("White Orb") || hit.collider.gameObject.CompareTag("Black Orb"))||
-        Physics.Raycast(transform.position+new Vector3(0,1,0), (-2*transform.right).normalized, out hit, 25)&&(hit.collider.gameObject.CompareTag("White Orb") || hit.collider.gameObject.CompareTag("Black Orb"))||
-        Physics.Raycast(transform.position+new Vector3(0,1,0), (2*transform.right).normalized, out hit, 25)&&(hit.collider.gameObject.CompareTag("White Orb") || hit.collider.gameObject.CompareTag("Black Orb")))
+        // hits an orb of the other colour. A ray stops at the first collider it meets, so anything
+        // in between hides the orb.
+        string enemyOrb = gameObject.CompareTag("whiteQueen") ? "Black Orb" : "White Orb";
+        if(Physics.Raycast(transform.position+new Vector3(0,1,0), transform.up, out hit, 45)&&hit.collider.gameObject.CompareTag(enemyOrb)||
+        Physics.Raycast(transform.position+new Vector3(0,1,0), (transform.up-transform.right).normalized , out hit, 45)&&hit.collider.gameObject.CompareTag(enemyOrb)||
+        Physics.Raycast(transform.position+new Vector3(0,1,0), (transform.up+transform.right).normalized, out hit, 45)&&hit.collider.gameObject.CompareTag(enemyOrb)||
+        Physics.Raycast(transform.position+new Vector3(0,1,0), (-2*transform.right).normalized, out hit, 25)&&hit.collider.gameObject.CompareTag(enemyOrb)||
+        Physics.Raycast(transform.position+new Vector3(0,1,0), (2*transform.right).normalized, out hit, 25)&&hit.collider.gameObject.CompareTag(enemyOrb))
         {
             return true;
         }else{

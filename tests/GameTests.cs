@@ -390,6 +390,12 @@ public class GameTests
         Engine.Run(1);
         Assert.True(gm.Lose.activeSelf);
         Assert.Equal((0f, 150f), (Time.timeScale, Clock));
+
+        // Its own orb on the left ray does not hide the other colour on the right one.
+        Play(3);
+        (Find("blackOrb").transform.position, Find("whiteOrb").transform.position) = (new Vector3(10, 1, 5), new Vector3(25, 1, 5));
+        Engine.Run(1);
+        Assert.True(gm.Lose.activeSelf);
     }
 
     [Fact]
