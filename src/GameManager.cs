@@ -110,6 +110,9 @@ public class GameManager : MonoBehaviour
         // 2:30.
         switch(level-1)
         {
+            case 0: Minutes = 10; Seconds = 0;
+                    StartCoroutine(Timer());
+                    break;
             case 1: Minutes = 3; Seconds = 0;
                     StartCoroutine(Timer());
                     break;
@@ -123,6 +126,8 @@ public class GameManager : MonoBehaviour
                     StartCoroutine(Timer());
                     break; 
         }
+        Lose.SetActive(false);
+        TimesUp.SetActive(false);
         // Loss, win and time up set timeScale to 0, so restarting has to set it back to 1.
         Time.timeScale = 1;
     }

@@ -153,6 +153,17 @@ public class GameTests
         Assert.Equal(new Vector3(-10, 1, 0), At("whiteOrb"));
         Assert.Equal(150f, Clock);
         Assert.True(Manager.instance.c.enabled);
+        Assert.False(gm.Lose.activeSelf);
+
+        // Level 1's time up: a restart gives back its 10:00.
+        Play();
+        (gm.Minutes, gm.Seconds) = (0, 0);
+        Engine.Run(1);
+        Assert.True(gm.TimesUp.activeSelf);
+        Click("Restart");
+        Engine.Run(1);
+        Assert.False(gm.TimesUp.activeSelf);
+        Assert.Equal((600f, 1f), (Clock, Time.timeScale));
     }
 
     [Fact]
