@@ -8,7 +8,7 @@ public class OrbController : MonoBehaviour
     public float OrbSpeed;
     public GameObject BlackDest, WhiteDest, WhiteSphere, BlackSphere;
     public AudioSource pushAudio;
-    public bool won;
+    public static bool won;
     void Start()
     {
         won = false;
@@ -61,8 +61,8 @@ public class OrbController : MonoBehaviour
         if(Vector3.Distance(BlackDest.transform.position, BlackSphere.transform.position) <=3 && Vector3.Distance(WhiteDest.transform.position, WhiteSphere.transform.position) <=3)
         {
             GameManager.instance.Win.SetActive(true);
-            // This runs every frame while the condition holds. won makes the 10 points count once,
-            // and they always go to WPoints.
+            // This runs every frame while the condition holds. won is shared by both orbs'
+            // controllers, so the 10 points count once, and they always go to WPoints.
             if(won == false)
             {
                 GameManager.instance.WPoints += 10;

@@ -381,6 +381,7 @@ public class GameTests
         Assert.False(push.isPlaying);
         Hold("Vertical", -1, 240);
         Assert.True(gm.Win.activeSelf);
+        Press("Jump");
         Assert.Equal((11, 0f), (gm.WPoints, Time.timeScale));
     }
 
