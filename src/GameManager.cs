@@ -209,11 +209,11 @@ public class GameManager : MonoBehaviour
         if(gameOn)
         {
             Seconds -= Time.deltaTime;
-            // With minutes left, a minute is borrowed and Seconds refills to 60. At 0 minutes
+            // With minutes left, a minute is borrowed once Seconds goes below zero. At 0 minutes
             // Seconds goes below zero, and TimingConditions treats that as time up.
-            if(Seconds <= 0 && Minutes > 0)
+            if(Seconds < 0 && Minutes > 0)
             {
-                Seconds = 60;
+                Seconds += 60;
                 Minutes--;
             }
             MinText.text = ((int)Minutes).ToString()+" : ";
