@@ -18,7 +18,7 @@ public class Manager : MonoBehaviour
     public Canvas c2;
     public Image i1;
     public Image i2;
-    AudioSource a1;
+    AudioSource music;
     public bool activateCanvas;
     public bool startGame;
     public float Minutes,Seconds;
@@ -33,7 +33,7 @@ public class Manager : MonoBehaviour
     c2.enabled = false;
     c.enabled = false;
     timerOn = false;
-    a1 = gameObject.GetComponent<AudioSource>();
+    music = gameObject.GetComponent<AudioSource>();
     cameraList[1].SetActive(false);
     cameraList[0].SetActive(false);
     cameraList[2].SetActive(true); //start off by making all the cameras false excpet the one that you want to be true
@@ -46,7 +46,7 @@ public class Manager : MonoBehaviour
     {
         cameraList[2].SetActive(false);
         cameraList[3].SetActive(true); //Start of Game 
-        a1.Play();
+        music.Play();
         StartCoroutine(UIController());
         activateCanvas = false;
         startGame = false;
