@@ -25,8 +25,8 @@ public class CamScript : MonoBehaviour
 
     public AudioSource audioS;
 
-    private int size;
-    private int size2;
+    private int whiteTileCount;
+    private int blackTileCount;
 
     private Coroutine removeW;
 
@@ -56,8 +56,8 @@ public class CamScript : MonoBehaviour
         startGame = false;
 
         // Tile counts are taken once here and drive the removal loops even as tiles are destroyed.
-        size = WTiles.Count;
-        size2 = BTiles.Count;
+        whiteTileCount = WTiles.Count;
+        blackTileCount = BTiles.Count;
     }
 
     // Start is called before the first frame update
@@ -111,13 +111,13 @@ public class CamScript : MonoBehaviour
     {
         yield return new WaitUntil(() => startGame == true);
 
-        for (int i = 0;  i<size; i++) 
+        for (int i = 0;  i<whiteTileCount; i++) 
         {
             yield return new WaitForSeconds(1f);
-            System.Random num = new System.Random();
+            System.Random random = new System.Random();
             // Indices repeat, so a tile may be picked again; destroying an already destroyed
             // object does nothing, so not every tile is always removed.
-            int r = num.Next(size);
+            int r = random.Next(whiteTileCount);
             Destroy(WTiles[r]);
         }
     }
@@ -138,11 +138,11 @@ public class CamScript : MonoBehaviour
 
         WTiles.Clear();
 
-        for (int i = 0; i < size2; i++)
+        for (int i = 0; i < blackTileCount; i++)
         {
             yield return new WaitForSeconds(1f);
-            System.Random num = new System.Random();
-            int r = num.Next(size2);
+            System.Random random = new System.Random();
+            int r = random.Next(blackTileCount);
             Destroy(BTiles[r]);
         }
     }
