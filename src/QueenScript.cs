@@ -15,10 +15,10 @@ public class QueenScript : MonoBehaviour
     float a2;
     float a3;
     float a4;
-    bool lim;
+    bool lossLogged;
     void Start()
     {
-        lim = false;
+        lossLogged = false;
     }
 
     void FixedUpdate()
@@ -64,11 +64,11 @@ public class QueenScript : MonoBehaviour
         // An orb of the queen's own colour in sight does not count as a loss.
         if(CheckQueenRays() == true){//Two Conditions (White sees Black) (Black sees White)
             if(gameObject.CompareTag("whiteQueen") && hit.collider.gameObject.CompareTag("Black Orb")){ //WHITE QUEEN SEES BLACK ORB
-                // lim limits the log to once per queen. The UI change and the clock reset repeat
-                // every physics step.
-                if(lim == false){ // Used to produce debug once when loss condition is true.
+                // lossLogged limits the log to once per queen. The UI change and the clock reset
+                // repeat every physics step.
+                if(lossLogged == false){ // Used to produce debug once when loss condition is true.
                 Debug.Log(hit.collider.gameObject.name + " sensed. You Lost");
-                lim = true;
+                lossLogged = true;
                 }
                 GameManager.instance.Lose.SetActive(true);//Set of UI
                 // Every loss resets the clock to 2:30.
@@ -77,9 +77,9 @@ public class QueenScript : MonoBehaviour
                 StopCoroutine(GameManager.instance.Timer());
                 return true;
             }else if(gameObject.CompareTag("blackQueen") && hit.collider.gameObject.CompareTag("White Orb")){ // BLACK QUEEN SEES WHITE ORB
-                if(lim == false){
+                if(lossLogged == false){
                 Debug.Log(hit.collider.gameObject.name + " sensed. You Lost");
-                lim = true;
+                lossLogged = true;
                 }
                 GameManager.instance.Lose.SetActive(true);
                 GameManager.instance.Minutes = 2;
