@@ -33,9 +33,8 @@ public class QueenScript : MonoBehaviour
         Debug.DrawRay(transform.position+new Vector3(0,1,0), transform.TransformDirection(Vector3.up) * 45f, Color.red);
         Debug.DrawRay(transform.position+new Vector3(0,1,0), (transform.up+transform.right).normalized * 45f, Color.red);
         Debug.DrawRay(transform.position+new Vector3(0,1,0), (transform.up-transform.right).normalized *45f, Color.red);
-        // Normalizing removes the factor 2, so this is a unit vector along -right.
-        Debug.DrawRay(transform.position+new Vector3(0,1,0), (-2*transform.right).normalized * 25f, Color.red);
-        Debug.DrawRay(transform.position+new Vector3(0,1,0), (2*transform.right).normalized * 25f, Color.red);
+        Debug.DrawRay(transform.position+new Vector3(0,1,0), -transform.right * 25f, Color.red);
+        Debug.DrawRay(transform.position+new Vector3(0,1,0), transform.right * 25f, Color.red);
         if(LoseCondition())
         {
             Time.timeScale = 0; //Loss Condition is TRUE
@@ -50,8 +49,8 @@ public class QueenScript : MonoBehaviour
         if(Physics.Raycast(transform.position+new Vector3(0,1,0), transform.up, out hit, 45)&&hit.collider.gameObject.CompareTag(enemyOrb)||
         Physics.Raycast(transform.position+new Vector3(0,1,0), (transform.up-transform.right).normalized , out hit, 45)&&hit.collider.gameObject.CompareTag(enemyOrb)||
         Physics.Raycast(transform.position+new Vector3(0,1,0), (transform.up+transform.right).normalized, out hit, 45)&&hit.collider.gameObject.CompareTag(enemyOrb)||
-        Physics.Raycast(transform.position+new Vector3(0,1,0), (-2*transform.right).normalized, out hit, 25)&&hit.collider.gameObject.CompareTag(enemyOrb)||
-        Physics.Raycast(transform.position+new Vector3(0,1,0), (2*transform.right).normalized, out hit, 25)&&hit.collider.gameObject.CompareTag(enemyOrb))
+        Physics.Raycast(transform.position+new Vector3(0,1,0), -transform.right, out hit, 25)&&hit.collider.gameObject.CompareTag(enemyOrb)||
+        Physics.Raycast(transform.position+new Vector3(0,1,0), transform.right, out hit, 25)&&hit.collider.gameObject.CompareTag(enemyOrb))
         {
             return true;
         }else{
