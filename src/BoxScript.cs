@@ -74,7 +74,7 @@ public class BoxScript : MonoBehaviour
             if (other.gameObject.tag == "Wall")
             {
                 Debug.Log("wall");
-                gameObject.transform.position = new Vector3(newPositionW.transform.position.x, newPositionW.transform.position.y, newPositionW.transform.position.z);
+                gameObject.transform.position = newPositionW.position;
             }
 
             // A white box in a black hole falls through and the round is lost.
@@ -171,7 +171,7 @@ public class BoxScript : MonoBehaviour
             // Wall contact snaps the box to the black reset point.
             if (other.gameObject.tag == "Wall")
             {
-                gameObject.transform.position = new Vector3(newPositionB.transform.position.x, newPositionB.transform.position.y, newPositionB.transform.position.z);
+                gameObject.transform.position = newPositionB.position;
             }
 
             if (other.gameObject.tag == "white hole 1")
